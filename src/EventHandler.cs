@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Studio;
 using UnityEngine.UI;
-using P31RestKit.MiniJSON;
 using System.Collections.Generic;
-using Studio.RC;
 
 public class EventHandler : MonoBehaviour
 {

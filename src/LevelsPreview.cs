@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using JALRERA.Utils.Builtin.ExtensionMethods;
 using UnityEngine.UI;
 
 /// <summary>
@@ -244,7 +243,7 @@ public class LevelsPreview : MonoBehaviour
      * Function:    StartRace()
      * Call from:   CountDownToRace
      * Parameters:  -
-     * Description: Enables player, runs AI horses, enables AI map dots, and opens stable doors.
+     * Description: Enables player, runs AI horses, enables AI map dots, and opens stable doors; on level 0 starts the tutorial pop-ups.
      */
 	void StartRace()
 	{
@@ -252,6 +251,8 @@ public class LevelsPreview : MonoBehaviour
 		RunAIHorses();
 		EnableAIMapDots();
 		StableDoorOpeneing();
+		if (UserPrefs.currentLevel == 0)
+			handle.ShowSpeedUpPopUp();
 	}
 
     /*

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using JALRERA.Utils.Builtin.ExtensionMethods;
 
 public class Loading : MonoBehaviour
 {

@@ -5,7 +5,6 @@ public class PlayerChoiceHandler : MonoBehaviour {
     GameObject playerContainer;
     GameObject[] players;
     public PlayerBuyController buyController;
-    PlayerTextureHandler textureHandler;
 	Text DogDescription;
 	public Image PlayerNameImage;
   public Sprite[] PlayerNamesTexture;
@@ -24,6 +23,10 @@ public class PlayerChoiceHandler : MonoBehaviour {
   {
     doorsController = FindObjectOfType<SelectionMenuDoorsController>();
     NumberofPlayers = GameObject.Find("MenuPlayers").transform.childCount;
+    playerContainer = GameObject.Find("MenuPlayers");
+    players = new GameObject[NumberofPlayers];
+    for (int i = 0; i < NumberofPlayers; i++)
+      players[i] = playerContainer.transform.GetChild(i).gameObject;
     GetHorseViewPoints();
     MainCamera = Camera.main.transform;
     InvokeRepeating("playNeighSound", 2f,8f);

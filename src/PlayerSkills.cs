@@ -246,6 +246,7 @@ public class PlayerSkills : MonoBehaviour
     /// </summary>
     public void SpeedUpgrade()
     {
+        temp = PlayerPrefs.GetInt("Item" + (Constants.HorseIndex + 1) + "Speed") * 100;
         NotEnoughCoins();
         if (Constants.HorseIndex == 0)
         {
@@ -338,6 +339,7 @@ public class PlayerSkills : MonoBehaviour
 
     public void StaminaUpgrade()
     {
+        temp = PlayerPrefs.GetInt("Item" + (Constants.HorseIndex + 1) + "Stamina") * 100;
         NotEnoughCoins();
         if (Constants.HorseIndex == 0)
         {
@@ -426,6 +428,7 @@ public class PlayerSkills : MonoBehaviour
 
     public void JumpUpgrade()
     {
+        temp = PlayerPrefs.GetInt("Item" + (Constants.HorseIndex + 1) + "Jump") * 100;
         NotEnoughCoins();
         if (Constants.HorseIndex == 0)
         {
