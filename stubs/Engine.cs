@@ -84,8 +84,9 @@ namespace UnityEngine
 
 		public void SetActive (bool value)
 		{
+			bool wasActive = activeInHierarchy;
 			activeSelf = value;
-			if (value && activeInHierarchy && !Engine.loading)
+			if (!wasActive && activeInHierarchy && !Engine.loading)
 				foreach (GameObject g in Engine.Tree (this).ToList ())
 					if (g.activeInHierarchy) g.components.ForEach (Engine.Awake);
 		}

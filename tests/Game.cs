@@ -55,3 +55,22 @@ static class Game
 		return Engine.Log.Count(l => l == line);
 	}
 }
+
+static class Race
+{
+	public static void RunTo(float z)
+	{
+		Game.WaitFor(() => Game.Player.transform.position.z >= z);
+	}
+
+	public static void JumpBefore(float hurdleZ)
+	{
+		RunTo(hurdleZ - 8);
+		Game.Run("send Hud onJumpBtnClick");
+	}
+
+	public static bool Ended()
+	{
+		return GameObject.Find("LevelComplete") != null || GameObject.Find("LevelFailed") != null;
+	}
+}

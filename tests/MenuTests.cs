@@ -148,7 +148,7 @@ public class MenuTests
 		Assert.True(UserPrefs.isIgnoreAds);
 		Assert.Equal(1, PlayerPrefs.GetInt("IgnoreAds"));
 		Assert.Null(GameObject.Find("BuyPanel"));
-		Assert.Equal(1, Engine.Log.FindAll(l => l.StartsWith("[store] restore")).Count);
+		Assert.Single(Engine.Log.FindAll(l => l.StartsWith("[store] restore")));
 	}
 
 	[Fact]
