@@ -63,7 +63,7 @@ public static class Scenes
 		choice.preArrow = Btn(menu, "PreArrow").gameObject;
 		choice.PlayerNameImage = Img(menu, "PlayerName");
 		choice.PlayerNamesTexture = Enumerable.Range(0, 5).Select(i => new Sprite("HorseName" + i)).ToArray();
-		choice.DogName = Enumerable.Range(0, 5).Select(i => Obj("HorseName" + i, menu)).ToArray();
+		choice.DogName = Enumerable.Range(0, 5).Select(i => Obj("HorseName" + i, menu, default, null, i == 0)).ToArray();
 		Txt(menu, "Description").gameObject.tag = "DogDescription";
 		buy.totalCoins = Txt(menu, "TotalCoins");
 		buy.BuyPanel = Obj("BuyPanel", menu);
@@ -71,7 +71,7 @@ public static class Scenes
 		buy.UpgradePanel = Obj("UpgradePanel", menu);
 		foreach (string stat in Stats)
 		{
-			Set(skills, stat + "Bar", Img(buy.UpgradePanel, stat + "Bar", 0));
+			Set(skills, stat + "Bar", Img(menu, stat + "Bar", 0));
 			Set(skills, stat + "Text", Txt(buy.UpgradePanel, stat + "Price"));
 			Set(skills, stat + "DollarSign", Img(buy.UpgradePanel, stat + "Coin"));
 			Set(skills, stat + "UpgradeButton", Btn(buy.UpgradePanel, stat + "Upgrade"));
