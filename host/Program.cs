@@ -84,6 +84,11 @@ public static class Program
 		if (arg != null)
 		{
 			value = int.TryParse(arg, out int n) ? n : (object)GameObject.Find(arg);
+			if (value == null)
+			{
+				Engine.Print("no active object " + arg);
+				return;
+			}
 		}
 		target.SendMessage(method, value);
 		Engine.Flush();

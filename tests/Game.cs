@@ -26,6 +26,13 @@ static class Game
 	{
 		foreach (string command in commands)
 			Program.Command(command);
+		NoErrors();
+	}
+
+	// A script's exception is logged, as Unity logs it, and fails the test.
+	public static void NoErrors()
+	{
+		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("[error]"));
 	}
 
 	// From the menu to the race's "Go".
@@ -40,6 +47,7 @@ static class Game
 	{
 		for (int frame = 0; frame < 2000 && !done(); frame++)
 			Engine.Run(0.02f);
+		NoErrors();
 		Assert.True(done());
 	}
 
