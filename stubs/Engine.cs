@@ -87,8 +87,7 @@ namespace UnityEngine
 			bool wasActive = activeInHierarchy;
 			activeSelf = value;
 			if (!wasActive && activeInHierarchy && !Engine.loading)
-				foreach (GameObject g in Engine.Tree (this).ToList ())
-					if (g.activeInHierarchy) g.components.ForEach (Engine.Awake);
+				Engine.AwakeActive (Engine.Tree (this));
 		}
 
 		public void SendMessage (string methodName, object value = null)
@@ -295,8 +294,7 @@ namespace UnityEngine
 			loading = true;
 			scenes[index] ();
 			loading = false;
-			foreach (GameObject g in Active ().ToList ())
-				if (g.activeInHierarchy) g.components.ToList ().ForEach (Awake);
+			AwakeActive (Active ());
 		}
 
 		/// <summary>Carries out a level load or destroys that are due.</summary>
@@ -362,6 +360,13 @@ namespace UnityEngine
 			Call (b, "Start");
 		}
 
+		// Wakes the objects still active when their turn comes: an Awake may hide others or add components.
+		internal static void AwakeActive (IEnumerable<GameObject> gameObjects)
+		{
+			foreach (GameObject g in gameObjects.ToList ())
+				if (g.activeInHierarchy) g.components.ToList ().ForEach (Awake);
+		}
+
 		internal static void Awake (Component c)
 		{
 			if (c is MonoBehaviour b && !b.awoken) { b.awoken = true; Call (b, "Awake"); }
@@ -418,8 +423,7 @@ namespace UnityEngine
 			foreach (GameObject g in tree.Skip (1)) ((GameObject)map[g]).transform.SetParent ((Transform)map[g.transform.parent]);
 			GameObject root = (GameObject)map[original];
 			if (position.HasValue) { root.transform.position = position.Value; root.transform.rotation = rotation.Value; }
-			if (root.activeInHierarchy)
-				foreach (GameObject g in Tree (root).ToList ()) if (g.activeInHierarchy) g.components.ToList ().ForEach (Awake);
+			AwakeActive (Tree (root));
 			return root;
 		}
 
