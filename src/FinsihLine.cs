@@ -59,6 +59,7 @@ public class FinsihLine : MonoBehaviour
 		obj.CrossFade (handle.Text, handle.Images, 0, 0.5f);
 		handle.PushButton.enabled = false;
 		handle.EasyButton.enabled = false;
+		handle.Invoke ("ShowAd", 0);
 	}
 
 	void WinningEffect ()

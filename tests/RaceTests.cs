@@ -27,12 +27,15 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void LoadingScreenHidesAdsImageOnceAdsRemoved()
+	public void AdsRemovedHideLoadingAdsImageAndLevelEndInterstitial()
 	{
 		Game.Start();
 		UserPrefs.isIgnoreAds = true;
 		Game.Run("send SelectionMenu onBtnClick btn_Play");
 		Assert.False(Game.Get<Image>("AdsImage").enabled);
+		Game.WaitFor(Race.Ended);
+		Game.Run("wait 1");
+		Assert.DoesNotContain(Engine.Log, l => l.StartsWith("[ads] interstitial"));
 	}
 
 	[Fact]
@@ -249,6 +252,7 @@ public class RaceTests
 		Assert.False(Game.Get<Image>("LeftStar").enabled);
 		Game.Run("wait 5");
 		Assert.Null(GameObject.Find("AIHorse1"));
+		Assert.Equal(1, Game.Count("[ads] interstitial shown: LevelEnd"));
 	}
 
 	[Theory]
@@ -278,6 +282,8 @@ public class RaceTests
 		Assert.Null(GameObject.Find("AIHorse1"));
 		Assert.Equal(0, UserPrefs.totalCoins);
 		Assert.Equal(0, Game.Count("[sound] AUDIENCECHEER"));
+		Game.Run("wait 1");
+		Assert.Equal(1, Game.Count("[ads] interstitial shown: LevelEnd"));
 	}
 
 	[Fact]
