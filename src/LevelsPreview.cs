@@ -285,10 +285,11 @@ public class LevelsPreview : MonoBehaviour
 		{
 			for(int i = 0; i < refObj.AIHorses.Length; i++)
 			{
-			   // Rivals heading 50 degrees or less start 2 units behind their first path point
-			   // along this object's forward. Rivals in the 100 to 250 band start 2 units ahead.
-			   // Any other heading leaves them where they are. The height is always set to 0.
-			   if(refObj.Player.transform.localEulerAngles.y >= -50f && refObj.Player.transform.localEulerAngles.y <= 50f)
+			   // Rivals heading within 50 degrees of 0 (Euler angles read 310 to 360 on the left)
+			   // start 2 units behind their first path point along this object's forward. Rivals
+			   // in the 100 to 250 band start 2 units ahead. Any other heading leaves them where
+			   // they are. The height is always set to 0.
+			   if(refObj.Player.transform.localEulerAngles.y >= 310f || refObj.Player.transform.localEulerAngles.y <= 50f)
 			   {
 					refObj.AIHorses[i].transform.localPosition = new  Vector3(refObj.AIHorses[i].GetComponent<AIHorse>().HorsePath[0].localPosition.x ,0f , refObj.AIHorses[i].GetComponent<AIHorse>().HorsePath[0].localPosition.z) - transform.forward *2;
 			   }
@@ -308,8 +309,10 @@ public class LevelsPreview : MonoBehaviour
      */
 	public void SkipButton()
 	{
-		// Clearing PlayPreview stops Update from moving the camera. The button is hidden so it
-		// cannot start the switch a second time.
+		// Clearing PlayPreview, and cancelling the delayed start that would set it again, stops
+		// Update from moving the camera. The button is hidden so it cannot start the switch a
+		// second time.
+		CancelInvoke("PlayPreviewFunction");
 		PlayPreview = false;
 		ButtonSkip.interactable = false;
 		ButtonSkip.GetComponent<Image>().enabled = false;

@@ -150,6 +150,7 @@ namespace UnityEngine
 		{
 			Engine.timers.Add (new Engine.Timer { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
 		}
+		public void CancelInvoke (string methodName) { Engine.timers.RemoveAll (t => t.owner == this && t.method == methodName); }
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
 			Coroutine c = new Coroutine { owner = this, routine = routine };

@@ -81,6 +81,16 @@ public class RaceTests
 		Assert.Equal(1, Game.Get<Image>("BlackImage").alpha);
 		Game.Run("wait 5");
 		Assert.Equal("Go", Game.Get<Text>("CountDown").text);
+
+		// Skipped before the flight starts, with the player facing slightly left: the flight
+		// stays off and the rivals still line up 2 behind their first path point.
+		Game.Start(1);
+		Game.Run("send SelectionMenu onBtnClick btn_Play", "wait 0.02");
+		Game.Player.transform.rotation = Quaternion.Euler(0, -30, 0);
+		Game.Run("send Manager SkipButton", "wait 1.5");
+		Assert.Equal(-2, GameObject.Find("AIHorse1").transform.position.z, 3);
+		Game.Run("wait 4");
+		Assert.InRange(Camera.main.transform.eulerAngles.y, 329, 331);
 	}
 
 	[Fact]
