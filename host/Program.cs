@@ -1,5 +1,6 @@
 // The start: does Unity's part for the game's scripts and no more. It registers the two scenes
-// and the assets (Scenes.cs), loads scene 0, then reads one command a line from standard input:
+// and the assets (Scenes.cs), loads scene 0, runs its first frame, then reads one command a line
+// from standard input:
 //   wait SECONDS | send OBJECT METHOD [ARG] | swipe | tilt X | show [OBJECT]
 // LEVEL, the first argument (default 0), is the race level: it stands in for a level menu.
 using System;
@@ -24,6 +25,8 @@ public static class Program
 		UserPrefs.currentLevel = level;
 		Scenes.Register();
 		Engine.LoadScene(0);
+		// As in Unity, the first frame (Start) runs before any touch.
+		Engine.Run(0.02f);
 	}
 
 	public static void Command(string line)

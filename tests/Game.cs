@@ -19,7 +19,6 @@ static class Game
 		Variables.isBtnFreeSource = false;
 		UnityAdsHelper.Outcome = "finished";
 		Program.Start(level);
-		Run("wait 0.02");
 	}
 
 	public static void Run(params string[] commands)
