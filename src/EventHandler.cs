@@ -54,7 +54,7 @@ public class EventHandler : MonoBehaviour
 
 	private Image[] LoadingImages;
 	private Text[] LoadingText;
-	private FadeInOut obj;
+	private FadeInOut fadeInOut;
 
     [HideInInspector]
 	public Image[] Images;
@@ -64,11 +64,11 @@ public class EventHandler : MonoBehaviour
 
 		LoadingImages = LoadingImage.GetComponentsInChildren <Image> ();
 		LoadingText = LoadingImage.GetComponentsInChildren <Text> ();
-		obj = GameObject.FindWithTag ("Manager").GetComponent<FadeInOut> ();
+		fadeInOut = GameObject.FindWithTag ("Manager").GetComponent<FadeInOut> ();
 
 		LoadingImage.SetActive (true);
-		obj.CrossFade (LoadingText, LoadingImages, 0, 0);
-		obj.CrossFade (LoadingText, LoadingImages, 1, 0);
+		fadeInOut.CrossFade (LoadingText, LoadingImages, 0, 0);
+		fadeInOut.CrossFade (LoadingText, LoadingImages, 1, 0);
 	}
 
 	void Start ()
@@ -83,7 +83,7 @@ public class EventHandler : MonoBehaviour
 
 		Images = GetComponentsInChildren <Image> ();
 		Text = GetComponentsInChildren <Text> ();
-		obj.CrossFade (Text, Images, 0, 0)	;
+		fadeInOut.CrossFade (Text, Images, 0, 0)	;
 		if (UserPrefs.currentLevel == 0) {
 			canUsePullBtn = false;
 			canUsePushBtn = false;
@@ -174,7 +174,7 @@ public class EventHandler : MonoBehaviour
 
 	void DisbaleAfterSec (){
 		
-		obj.CrossFade (LoadingText, LoadingImages, 0, 0.5f);
+		fadeInOut.CrossFade (LoadingText, LoadingImages, 0, 0.5f);
 		Destroy (LoadingImage, 0.6f);
 	}
 
@@ -213,7 +213,7 @@ public class EventHandler : MonoBehaviour
 
 	public void OnPauseClick ()
 	{
-		obj.CrossFade (Text, Images, 0, 0.5f);
+		fadeInOut.CrossFade (Text, Images, 0, 0.5f);
 		// Invoke timers and deltaTime-driven updates halt at timeScale 0, the tutorial pop-up
 		// chain included.
 		Time.timeScale = 0;

@@ -5,22 +5,22 @@ public class FadeObject : MonoBehaviour {
 
 	private Image[] Images;
 	private Text[] Text;
-	private FadeInOut obj;
+	private FadeInOut fadeInOut;
 
 	void Awake () {
 		Images = GetComponentsInChildren<Image> ();
 		Text = GetComponentsInChildren<Text> ();
-		obj = GameObject.FindWithTag ("Referrer").GetComponent<FadeInOut> ();
+		fadeInOut = GameObject.FindWithTag ("Referrer").GetComponent<FadeInOut> ();
 	}
 
 	// Use this for initialization
 	void Start () {
 		// Invoke runs on scaled time, so while Time.timeScale is 0 the second CrossFade waits.
-		obj.CrossFade (Text, Images, 0, 0);
+		fadeInOut.CrossFade (Text, Images, 0, 0);
 		Invoke ("CallAfterSomeTime", .2f);
 	}
 
 	void CallAfterSomeTime (){
-		obj.CrossFade (Text, Images, 1, 1);
+		fadeInOut.CrossFade (Text, Images, 1, 1);
 	}
 }

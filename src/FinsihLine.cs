@@ -8,7 +8,7 @@ public class FinsihLine : MonoBehaviour
 	private GameOverManager GameOverObj;
 	private Refrences RefObj;
 	private Vector3 FinsihLinePosition;
-	private FadeInOut obj;
+	private FadeInOut fadeInOut;
 	private EventHandler handle;
 
 	private LevelsPreview previewObj;
@@ -19,7 +19,7 @@ public class FinsihLine : MonoBehaviour
 		GameOverObj 	=	GameObject.FindWithTag ("Manager").GetComponent<GameOverManager>();
 		RefObj 			=	GameObject.FindWithTag ("Manager").GetComponent<Refrences>();
 		previewObj		= 	GameObject.FindWithTag ("Manager").GetComponent<LevelsPreview>();
-		obj = GameObject.FindWithTag ("Manager").GetComponent<FadeInOut> ();
+		fadeInOut = GameObject.FindWithTag ("Manager").GetComponent<FadeInOut> ();
 		handle = GameObject.FindWithTag ("Hud").GetComponent<EventHandler> ();
 	}
 
@@ -56,7 +56,7 @@ public class FinsihLine : MonoBehaviour
 			GameOverObj.LevelFail ();
 		}
 		RefObj.HideHud (0,false);
-		obj.CrossFade (handle.Text, handle.Images, 0, 0.5f);
+		fadeInOut.CrossFade (handle.Text, handle.Images, 0, 0.5f);
 		handle.PushButton.enabled = false;
 		handle.EasyButton.enabled = false;
 		handle.Invoke ("ShowAd", 0);

@@ -29,7 +29,7 @@ public class LevelsPreview : MonoBehaviour
 	public Transform StablePositionsPerLevelParent;
 	private Transform[] StablePositionPerLevel;
 	private int CurrentLevel;
-	private FadeInOut Obj;
+	private FadeInOut fadeInOut;
 	private EventHandler handle;
 	private MovementEffect StatsWindows;
 
@@ -46,7 +46,7 @@ public class LevelsPreview : MonoBehaviour
 
 		handle = GameObject.FindWithTag("Hud").GetComponent<EventHandler>();
 		StatsWindows = handle.gameObject.transform.FindChild("TopLeft").FindChild("Stats").GetComponentInParent<MovementEffect>();
-		Obj = gameObject.GetComponent<FadeInOut>();
+		fadeInOut = gameObject.GetComponent<FadeInOut>();
 		CountDownText.text = string.Empty;
 		timer = 3f;
 		index =0;
@@ -229,7 +229,7 @@ public class LevelsPreview : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		// The HUD returns and fades in on the same beat as "Go".
 		refObj.HideHud(1,true);
-		Obj.CrossFade(handle.Text,handle.Images,1f,1f);
+		fadeInOut.CrossFade(handle.Text,handle.Images,1f,1f);
 		CountDownText.GetComponent<Animator>().SetTrigger("PlayOnce");
 		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.GOSOUND);
 		CountDownText.text = "Go" ;

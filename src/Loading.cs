@@ -5,7 +5,7 @@ public class Loading : MonoBehaviour
 {
 	private Image[] Images;
 	private Text[] Text;
-	private FadeInOut obj;
+	private FadeInOut fadeInOut;
 	public Image AdsImage;
 
     /*
@@ -22,9 +22,9 @@ public class Loading : MonoBehaviour
 		{
 			Images = gameObject.GetComponentsInChildren<Image>();
 			Text = gameObject.GetComponentsInChildren<Text>();
-			obj = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
-			obj.CrossFade(Text,Images,0f,0f);
-			obj.CrossFade(Text,Images,1f,0.4f);
+			fadeInOut = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut>();
+			fadeInOut.CrossFade(Text,Images,0f,0f);
+			fadeInOut.CrossFade(Text,Images,1f,0.4f);
 		}
 		// The ad image is set on every scene load and hidden when ads are ignored.
 		if(UserPrefs.isIgnoreAds)

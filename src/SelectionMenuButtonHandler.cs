@@ -6,18 +6,18 @@ public class SelectionMenuButtonHandler : MonoBehaviour {
 	UnityEngine.UI.Image[] Images;
 	UnityEngine.UI.Text[] Text;
 
-	FadeInOut obj;
+	FadeInOut fadeInOut;
 	void Awake () {
 		SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerSelectionMenu:Start");
 
 		Images =   GetComponentsInChildren<UnityEngine.UI.Image>();
 		Text   =   GetComponentsInChildren<UnityEngine.UI.Text> ();
 
-		obj = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut> ();
-		obj.CrossFade (Text, Images, 0, 0);
+		fadeInOut = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut> ();
+		fadeInOut.CrossFade (Text, Images, 0, 0);
 		// The first call (0, 0) sets the starting state instantly, so this second call always runs
 		// from it over 0.5.
-		obj.CrossFade (Text, Images, 1.0f, 0.5f);
+		fadeInOut.CrossFade (Text, Images, 1.0f, 0.5f);
 		
 	}
 
@@ -37,13 +37,13 @@ public class SelectionMenuButtonHandler : MonoBehaviour {
 
 			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.NONE);
 			SingeltonBase<MenuManager>.Instance.SwitchPreviousMenu ();
-			obj.CrossFade (Text, Images, 0, 0.5f);
+			fadeInOut.CrossFade (Text, Images, 0, 0.5f);
 
 			return;
 		} 
 
 		if (sender.name.Equals ("btn_Play")) {
-			obj.CrossFade (Text, Images, 0, 0.5f);
+			fadeInOut.CrossFade (Text, Images, 0, 0.5f);
 
 
 			// A locked choice falls back to character 0; playerID must stay within
