@@ -295,20 +295,20 @@ public class EventHandler : MonoBehaviour
 	private void PopUpWait(){
 		PushButton.gameObject.SetActive (true);
 		SpeedUpPopUp.SetActive (true);
-		Invoke ("Invoke1", 3.0f);
+		Invoke ("ShowSpeedDownPopUp", 3.0f);
 	}
-	private void Invoke1(){
+	private void ShowSpeedDownPopUp(){
 		EasyButton.gameObject.SetActive (true);
 		SpeedUpPopUp.SetActive (false);
 		SpeedDown.SetActive (true);
-		Invoke ("Invoke2", 3.0f);
+		Invoke ("ShowStaminaPopUp", 3.0f);
 	}
-	private void Invoke2(){
+	private void ShowStaminaPopUp(){
 		SpeedDown.SetActive (false);
 		StaminaSpeed.SetActive (true);
-		Invoke ("Invoke3", 3.0f);
+		Invoke ("HideStaminaPopUp", 3.0f);
 	}
-	private void Invoke3(){
+	private void HideStaminaPopUp(){
 		StaminaSpeed.SetActive (false);
 	}
 
