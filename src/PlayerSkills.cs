@@ -43,7 +43,7 @@ public class PlayerSkills : MonoBehaviour
     public Text JumpFullyUpgraded;
     public Text CurrentJump;
 
-    private int temp;
+    private int price;
 
     void Awake()
     {
@@ -195,7 +195,7 @@ public class PlayerSkills : MonoBehaviour
 
         }
 
-        buyController.totalCoins.text = string.Empty + UserPrefs.totalCoins + "";
+        buyController.totalCoins.text = string.Empty + UserPrefs.totalCoins;
 
         // Turns levels into 0–1 fractions for the bars, for example level 4 → 0.4.
         Speed = Speed / MaxSpeed;
@@ -209,32 +209,32 @@ public class PlayerSkills : MonoBehaviour
     /// an empty label. Otherwise it restores them and returns the price, for example level 3 →
     /// "300". The stat is chosen by the substring in the key name.
     /// </summary>
-    string SetTextButtonAndImage(string PlayerPrefVarName, Button b, Image i, Text t)
+    string SetTextButtonAndImage(string PlayerPrefVarName, Button upgradeButton, Image dollarSign, Text fullyUpgradedText)
     {
         // Both sides are scaled by 100, so only a level of exactly 10 counts as maxed.
         if (PlayerPrefVarName.Contains("Jump") && PlayerPrefs.GetInt(PlayerPrefVarName) * 100 == MaxJump * 100)
         {
-            b.interactable = false; b.GetComponent<Image>().enabled = false; i.enabled = false; t.text = "Upgraded";
+            upgradeButton.interactable = false; upgradeButton.GetComponent<Image>().enabled = false; dollarSign.enabled = false; fullyUpgradedText.text = "Upgraded";
 
             return string.Empty;
             
         }
         if (PlayerPrefVarName.Contains("Speed") && (PlayerPrefs.GetInt(PlayerPrefVarName) * 100) == MaxSpeed * 100)
         {
-            b.interactable = false; b.GetComponent<Image>().enabled = false; i.enabled = false; t.text = "Upgraded";
+            upgradeButton.interactable = false; upgradeButton.GetComponent<Image>().enabled = false; dollarSign.enabled = false; fullyUpgradedText.text = "Upgraded";
             return string.Empty;
             
         }
         if (PlayerPrefVarName.Contains("Stamina") && (PlayerPrefs.GetInt(PlayerPrefVarName) * 100) == MaxStamina * 100)
         {
-            b.interactable = false; b.GetComponent<Image>().enabled = false; i.enabled = false; t.text = "Upgraded";
+            upgradeButton.interactable = false; upgradeButton.GetComponent<Image>().enabled = false; dollarSign.enabled = false; fullyUpgradedText.text = "Upgraded";
 
             return string.Empty;
             
         }
 
 
-        b.interactable = true; b.GetComponent<Image>().enabled = true; i.enabled = true; t.text = string.Empty;
+        upgradeButton.interactable = true; upgradeButton.GetComponent<Image>().enabled = true; dollarSign.enabled = true; fullyUpgradedText.text = string.Empty;
 
         return string.Empty + PlayerPrefs.GetInt(PlayerPrefVarName) * 100;
 
@@ -246,14 +246,14 @@ public class PlayerSkills : MonoBehaviour
     /// </summary>
     public void SpeedUpgrade()
     {
-        temp = PlayerPrefs.GetInt("Item" + (Constants.HorseIndex + 1) + "Speed") * 100;
+        price = PlayerPrefs.GetInt("Item" + (Constants.HorseIndex + 1) + "Speed") * 100;
         NotEnoughCoins();
         if (Constants.HorseIndex == 0)
         {
-            temp = (PlayerPrefs.GetInt("Item1Speed") * 100);
+            price = (PlayerPrefs.GetInt("Item1Speed") * 100);
             // Level 3 costs 300 coins to reach level 4. Level 0 costs 0, so the first step always
             // passes the coin check.
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item1Speed < MaxSpeed)
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item1Speed < MaxSpeed)
             {
                 // Logs for example "PlayerEvolve:1Speed" for HorseIndex 0. The number is the index
                 // plus one.
@@ -262,7 +262,7 @@ public class PlayerSkills : MonoBehaviour
                 Effect();
 
                 UserPrefs.Item1Speed++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 // Must run before Evolve, which re-reads the new level from PlayerPrefs.
                 UserPrefs.Save();
 
@@ -272,8 +272,8 @@ public class PlayerSkills : MonoBehaviour
 
         else if (Constants.HorseIndex == 1)
         {
-            temp = (PlayerPrefs.GetInt("Item2Speed") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item2Speed < MaxSpeed)
+            price = (PlayerPrefs.GetInt("Item2Speed") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item2Speed < MaxSpeed)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Speed");
 
@@ -281,7 +281,7 @@ public class PlayerSkills : MonoBehaviour
                 Effect();
 
                 UserPrefs.Item2Speed++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
 
@@ -289,8 +289,8 @@ public class PlayerSkills : MonoBehaviour
         }
         else if (Constants.HorseIndex == 2)
         {
-            temp = (PlayerPrefs.GetInt("Item3Speed") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item3Speed < MaxSpeed)
+            price = (PlayerPrefs.GetInt("Item3Speed") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item3Speed < MaxSpeed)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Speed");
 
@@ -298,7 +298,7 @@ public class PlayerSkills : MonoBehaviour
                 Effect();
 
                 UserPrefs.Item3Speed++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
@@ -306,8 +306,8 @@ public class PlayerSkills : MonoBehaviour
 
         else if (Constants.HorseIndex == 3)
         {
-            temp = (PlayerPrefs.GetInt("Item4Speed") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item4Speed < MaxSpeed)
+            price = (PlayerPrefs.GetInt("Item4Speed") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item4Speed < MaxSpeed)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Speed");
 
@@ -315,22 +315,22 @@ public class PlayerSkills : MonoBehaviour
                 Effect();
 
                 UserPrefs.Item4Speed++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
         }
         else if (Constants.HorseIndex == 4)
         {
-            temp = (PlayerPrefs.GetInt("Item5Speed") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item5Speed < MaxSpeed)
+            price = (PlayerPrefs.GetInt("Item5Speed") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item5Speed < MaxSpeed)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Speed");
 
                 Effect();
 
                 UserPrefs.Item5Speed++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
@@ -339,19 +339,19 @@ public class PlayerSkills : MonoBehaviour
 
     public void StaminaUpgrade()
     {
-        temp = PlayerPrefs.GetInt("Item" + (Constants.HorseIndex + 1) + "Stamina") * 100;
+        price = PlayerPrefs.GetInt("Item" + (Constants.HorseIndex + 1) + "Stamina") * 100;
         NotEnoughCoins();
         if (Constants.HorseIndex == 0)
         {
-            temp = (PlayerPrefs.GetInt("Item1Stamina") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item1Stamina < MaxStamina)
+            price = (PlayerPrefs.GetInt("Item1Stamina") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item1Stamina < MaxStamina)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Stamina");
 
                 Effect();
 
                 UserPrefs.Item1Stamina++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
@@ -359,13 +359,13 @@ public class PlayerSkills : MonoBehaviour
 
         else if (Constants.HorseIndex == 1)
         {
-            temp = (PlayerPrefs.GetInt("Item2Stamina") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item2Stamina < MaxStamina)
+            price = (PlayerPrefs.GetInt("Item2Stamina") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item2Stamina < MaxStamina)
             {
                 Effect();
 
                 UserPrefs.Item2Stamina++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
 
                 Evolve();
@@ -378,8 +378,8 @@ public class PlayerSkills : MonoBehaviour
         }
         else if (Constants.HorseIndex == 2)
         {
-            temp = (PlayerPrefs.GetInt("Item3Stamina") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item3Stamina < MaxStamina)
+            price = (PlayerPrefs.GetInt("Item3Stamina") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item3Stamina < MaxStamina)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Stamina");
 
@@ -387,7 +387,7 @@ public class PlayerSkills : MonoBehaviour
                 Effect();
 
                 UserPrefs.Item3Stamina++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
@@ -395,15 +395,15 @@ public class PlayerSkills : MonoBehaviour
 
         else if (Constants.HorseIndex == 3)
         {
-            temp = (PlayerPrefs.GetInt("Item4Stamina") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item4Stamina < MaxStamina)
+            price = (PlayerPrefs.GetInt("Item4Stamina") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item4Stamina < MaxStamina)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Stamina");
 
                 Effect();
 
                 UserPrefs.Item4Stamina++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
 
@@ -411,15 +411,15 @@ public class PlayerSkills : MonoBehaviour
         }
         else if (Constants.HorseIndex == 4)
         {
-            temp = (PlayerPrefs.GetInt("Item5Stamina") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item5Stamina < MaxStamina)
+            price = (PlayerPrefs.GetInt("Item5Stamina") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item5Stamina < MaxStamina)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Stamina");
 
                 Effect();
 
                 UserPrefs.Item5Stamina++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
@@ -428,12 +428,12 @@ public class PlayerSkills : MonoBehaviour
 
     public void JumpUpgrade()
     {
-        temp = PlayerPrefs.GetInt("Item" + (Constants.HorseIndex + 1) + "Jump") * 100;
+        price = PlayerPrefs.GetInt("Item" + (Constants.HorseIndex + 1) + "Jump") * 100;
         NotEnoughCoins();
         if (Constants.HorseIndex == 0)
         {
-            temp = (PlayerPrefs.GetInt("Item1Jump") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item1Jump < MaxJump)
+            price = (PlayerPrefs.GetInt("Item1Jump") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item1Jump < MaxJump)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Jump");
 
@@ -441,7 +441,7 @@ public class PlayerSkills : MonoBehaviour
                 Effect();
 
                 UserPrefs.Item1Jump++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
@@ -449,15 +449,15 @@ public class PlayerSkills : MonoBehaviour
 
         else if (Constants.HorseIndex == 1)
         {
-            temp = (PlayerPrefs.GetInt("Item2Jump") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item2Jump < MaxJump)
+            price = (PlayerPrefs.GetInt("Item2Jump") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item2Jump < MaxJump)
             {
                 Effect();
 
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Jump");
 
                 UserPrefs.Item2Jump++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
 
                 Evolve();
@@ -466,8 +466,8 @@ public class PlayerSkills : MonoBehaviour
         }
         else if (Constants.HorseIndex == 2)
         {
-            temp = (PlayerPrefs.GetInt("Item3Jump") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item3Jump < MaxJump)
+            price = (PlayerPrefs.GetInt("Item3Jump") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item3Jump < MaxJump)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Jump");
 
@@ -475,7 +475,7 @@ public class PlayerSkills : MonoBehaviour
                 Effect();
 
                 UserPrefs.Item3Jump++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
@@ -483,30 +483,30 @@ public class PlayerSkills : MonoBehaviour
 
         else if (Constants.HorseIndex == 3)
         {
-            temp = (PlayerPrefs.GetInt("Item4Jump") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item4Jump < MaxJump)
+            price = (PlayerPrefs.GetInt("Item4Jump") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item4Jump < MaxJump)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Jump");
 
                 Effect();
 
                 UserPrefs.Item4Jump++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
         }
         else if (Constants.HorseIndex == 4)
         {
-            temp = (PlayerPrefs.GetInt("Item5Jump") * 100);
-            if ((temp <= UserPrefs.totalCoins) && UserPrefs.Item5Jump < MaxJump)
+            price = (PlayerPrefs.GetInt("Item5Jump") * 100);
+            if ((price <= UserPrefs.totalCoins) && UserPrefs.Item5Jump < MaxJump)
             {
                 SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerEvolve:" + (Constants.HorseIndex + 1) + "Jump");
 
                 Effect();
 
                 UserPrefs.Item5Jump++;
-                UserPrefs.totalCoins -= temp;
+                UserPrefs.totalCoins -= price;
                 UserPrefs.Save();
                 Evolve();
             }
@@ -514,12 +514,12 @@ public class PlayerSkills : MonoBehaviour
     }
 
     /// <summary>
-    /// Spawns the out-of-coins menu when temp exceeds the coins held, otherwise plays the upgrade
+    /// Spawns the out-of-coins menu when price exceeds the coins held, otherwise plays the upgrade
     /// sound. The prefab must exist at Resources/uGUIMenus/LevelOutOfCoins.
     /// </summary>
     void NotEnoughCoins()
     {
-        if (temp > UserPrefs.totalCoins)
+        if (price > UserPrefs.totalCoins)
         {
             Instantiate(Resources.Load("uGUIMenus/LevelOutOfCoins"));
         }
