@@ -145,25 +145,25 @@ public class SmoothFollow : MonoBehaviour {
 		// Calculate the current rotation angles
 		float wantedRotationAngle = target.eulerAngles.y;
 		float wantedHeight = target.position.y + height;
-		float wantedRotationAngle1 = target.eulerAngles.x;
-		float wantedRotationAngle2 = target.eulerAngles.z;
+		float wantedRotationAngleX = target.eulerAngles.x;
+		float wantedRotationAngleZ = target.eulerAngles.z;
 		
 		float currentRotationAngle = transform.eulerAngles.y;
 		float currentHeight = transform.position.y;
-		float currentRotationAngle1 = transform.eulerAngles.x;
-		float currentRotationAngle2 = transform.eulerAngles.z;
+		float currentRotationAngleX = transform.eulerAngles.x;
+		float currentRotationAngleZ = transform.eulerAngles.z;
 		
 		
 		// Damp the rotation around the y-axis
 		currentRotationAngle = Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
 		// LerpAngle takes the short way across the 0/360 wrap, so 350 to 10 passes through 0.
 		// Time.deltaTime here is the fixed step: at 0.02 s each step closes 6%.
-		currentRotationAngle1 = Mathf.LerpAngle (currentRotationAngle1, wantedRotationAngle1, rotationDamping * Time.deltaTime);
-		currentRotationAngle2 = Mathf.LerpAngle (currentRotationAngle2, wantedRotationAngle2, rotationDamping * Time.deltaTime);
+		currentRotationAngleX = Mathf.LerpAngle (currentRotationAngleX, wantedRotationAngleX, rotationDamping * Time.deltaTime);
+		currentRotationAngleZ = Mathf.LerpAngle (currentRotationAngleZ, wantedRotationAngleZ, rotationDamping * Time.deltaTime);
 		
 		
 		// Convert the angle into a rotation
-		var currentRotation = Quaternion.Euler (currentRotationAngle1, currentRotationAngle, currentRotationAngle2);
+		var currentRotation = Quaternion.Euler (currentRotationAngleX, currentRotationAngle, currentRotationAngleZ);
 		
 
 		// Place the camera distance meters behind the target and look at it
