@@ -58,7 +58,7 @@ public class StarsPerLevel : MonoBehaviour
         StartCoroutine(StarsAnimations(Stars));
         // Only levels 0 to 23 are stored. A lower rating on replay never replaces the best, and
         // saving happens only when the best rises.
-        for (int i = 0; i < 24; i++)
+        for (int i = 0; i < UserPrefs.LevelsStars.Length; i++)
         {
             if (i == UserPrefs.currentLevel)
             {
@@ -73,25 +73,25 @@ public class StarsPerLevel : MonoBehaviour
     }
 
     /*
-     * Function:    StarsAnimations(int breakPointValue)
+     * Function:    StarsAnimations(int starCount)
      * Call from:   AssignStars
-     * Parameters:  breakPointValue - how many stars to animate
+     * Parameters:  starCount - how many stars to animate
      * Description: Coroutine that sequentially displays and animates star images.
      */
-    IEnumerator StarsAnimations(int breakPointValue)
+    IEnumerator StarsAnimations(int starCount)
     {
         // Stars appear right, middle, then left. The first shows at 0.2s and the rest follow every
         // 1.2s, so three stars finish at 2.6s.
         yield return new WaitForSeconds(0.2f);
         Complete.RightStar.enabled = true;
         Complete.RightStar.GetComponent<Animator>().SetBool("Star", true);
-        if (breakPointValue != 1)
+        if (starCount != 1)
         {
             yield return new WaitForSeconds(1.2f);
             Complete.MiddleStar.enabled = true;
             Complete.MiddleStar.GetComponent<Animator>().SetBool("Star", true);
         }
-        if (breakPointValue != 1 && breakPointValue != 2)
+        if (starCount != 1 && starCount != 2)
         {
             yield return new WaitForSeconds(1.2f);
             Complete.LeftStar.enabled = true;
