@@ -3,15 +3,15 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class SelectionMenuButtonHandler : MonoBehaviour {
-	UnityEngine.UI.Image[] Images;
-	UnityEngine.UI.Text[] Text;
+	Image[] Images;
+	Text[] Text;
 
 	FadeInOut fadeInOut;
 	void Awake () {
 		SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerSelectionMenu:Start");
 
-		Images =   GetComponentsInChildren<UnityEngine.UI.Image>();
-		Text   =   GetComponentsInChildren<UnityEngine.UI.Text> ();
+		Images =   GetComponentsInChildren<Image>();
+		Text   =   GetComponentsInChildren<Text> ();
 
 		fadeInOut = GameObject.FindWithTag("Referrer").GetComponent<FadeInOut> ();
 		fadeInOut.CrossFade (Text, Images, 0, 0);
