@@ -17,10 +17,10 @@ public class FadeObject : MonoBehaviour {
 	void Start () {
 		// Invoke runs on scaled time, so while Time.timeScale is 0 the second CrossFade waits.
 		fadeInOut.CrossFade (Text, Images, 0, 0);
-		Invoke ("CallAfterSomeTime", .2f);
+		Invoke ("FadeIn", .2f);
 	}
 
-	void CallAfterSomeTime (){
+	void FadeIn (){
 		fadeInOut.CrossFade (Text, Images, 1, 1);
 	}
 }
